@@ -7,7 +7,6 @@ using Bralerio.Shared;
 using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.VMGold;
 using Bralerio.Shared.VMGold.MI;
-using Bralerio.Shared.VMGold.Common;
 
 using Bralerio.AppServices.Exception;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold.MI;

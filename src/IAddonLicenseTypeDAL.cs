@@ -1,0 +1,10 @@
+namespace Bralerio.AppServices.DataAccess.IDAL.VMGold.MI
+{
+    /// <summary>
+    /// Data access contract that AddonLicenseTypeDAL implements. Callers use the class itself, so the
+    /// contract declares no members.
+    /// </summary>
+    public interface IAddonLicenseTypeDAL
+    {
+    }
+}
