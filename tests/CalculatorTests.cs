@@ -4,6 +4,7 @@ using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.VMGold;
 using Xunit;
 
+[Collection("Database")]
 public class CalculatorTests
 {
     private readonly Calculator calculator = new Calculator(new DataLib(DBSettings.DBSourceKey));

@@ -1,0 +1,17 @@
+using System;
+using System.Data;
+using System.IO;
+using Bralerio.Shared.DataAccess;
+using Bralerio.Shared.VMGold;
+
+/// <summary>
+/// Loads tests/data.sql through DataLib once, before the tests of the Database collection run.
+/// </summary>
+public class DatabaseFixture
+{
+    public DatabaseFixture()
+    {
+        new DataLib(DBSettings.DBSourceKey).ExecuteNonQuery(CommandType.Text,
+            File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.sql")));
+    }
+}
