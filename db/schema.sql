@@ -20,3 +20,42 @@ $$;
 CREATE FUNCTION spSchemeDetailsGet(varchar) RETURNS SETOF UXAddOnSchemeDetail LANGUAGE sql AS $$
     SELECT * FROM UXAddOnSchemeDetail WHERE SchemeType = $1
 $$;
+
+-- J2, J8: cash-flow rules of a product.
+CREATE TABLE SXProdCashFlowMast (ProdID int, CashFlowRuleId int);
+CREATE TABLE UXCashFlowRules (CashFlowRuleId int, Term int, PoliYear int, Percentage numeric);
+
+-- The rule's rows for the term, then its rows that hold for any term (Term 0).
+CREATE FUNCTION spProductCashFlowRulesGet(int, int) RETURNS SETOF refcursor LANGUAGE plpgsql AS $$
+DECLARE
+    termRules refcursor;
+    anyTermRules refcursor;
+BEGIN
+    OPEN termRules FOR SELECT * FROM UXCashFlowRules WHERE CashFlowRuleId = $1 AND Term = $2 ORDER BY PoliYear;
+    RETURN NEXT termRules;
+    OPEN anyTermRules FOR SELECT * FROM UXCashFlowRules WHERE CashFlowRuleId = $1 AND Term = 0 ORDER BY PoliYear;
+    RETURN NEXT anyTermRules;
+END
+$$;
+
+-- J3, J6, J8, J15: products.
+CREATE TABLE UXProdMast (ProdID int PRIMARY KEY, InsuID int, ALB boolean, JoinLifeAvai boolean);
+
+-- J4, J6: commission rates; a zero or null bound is open.
+CREATE TABLE UXCommMast (
+    CommID int PRIMARY KEY, ProdID int, InsuID int, WEFDate date,
+    PoliYearFrom int, PoliYearTo int, TermFrom int, TermTo int, PPTFrom int, PPTTo int,
+    SumFrom numeric, SumTo numeric, AnnuPremFrom numeric, AnnuPremTo numeric, AgeFrom int, AgeTo int,
+    PaymMode varchar(20), CommRate numeric, TopUpRate numeric
+);
+
+CREATE FUNCTION spCommissionRateDataGet(int, int, date) RETURNS SETOF UXCommMast LANGUAGE sql AS $$
+    SELECT * FROM UXCommMast WHERE ProdID = $1 AND InsuID = $2 AND WEFDate <= $3
+$$;
+
+-- J5: tax rates; TaxID 2 is service tax.
+CREATE TABLE UCTaxRateMast (TaxID int, TaxRate numeric, WithEffeFrom date);
+
+CREATE FUNCTION spServiceTaxGet(int, int, date) RETURNS SETOF numeric LANGUAGE sql AS $$
+    SELECT TaxRate FROM UCTaxRateMast WHERE TaxID = 2 AND WithEffeFrom <= $3 ORDER BY WithEffeFrom DESC LIMIT 1
+$$;
