@@ -59,3 +59,25 @@ CREATE TABLE UCTaxRateMast (TaxID int, TaxRate numeric, WithEffeFrom date);
 CREATE FUNCTION spServiceTaxGet(int, int, date) RETURNS SETOF numeric LANGUAGE sql AS $$
     SELECT TaxRate FROM UCTaxRateMast WHERE TaxID = 2 AND WithEffeFrom <= $3 ORDER BY WithEffeFrom DESC LIMIT 1
 $$;
+
+-- J7: ULIP charge tables.
+CREATE TABLE UXPoliAdmiChar (
+    ProdID int, CharStarDate date, CharEndDate date, Mode varchar(5), PaymMode varchar(20),
+    SumFrom numeric, SumTo numeric, PremFrom numeric, PremTo numeric, Charges numeric
+);
+CREATE TABLE UXPremAllocChar (ProdID int, PoliYear int, CharStarDate date, CharEndDate date, Charges numeric);
+CREATE TABLE UXFundManaChar (ProdID int, FundID int, CharStarDate date, CharEndDate date, Charges numeric);
+CREATE TABLE UXMortChar (
+    ProdID int, PaymMode varchar(20), TermFrom int, TermTo int, PPTFrom int, PPTTo int, Age int, Rate numeric
+);
+CREATE TABLE UXULIPMiscCharges (ProdID int, CharDesc varchar(50), Charges numeric);
+
+CREATE FUNCTION spPremAllocChargesDataGet(int, date) RETURNS SETOF UXPremAllocChar LANGUAGE sql AS $$
+    SELECT * FROM UXPremAllocChar WHERE ProdID = $1 AND $2 BETWEEN CharStarDate AND CharEndDate ORDER BY PoliYear
+$$;
+
+-- J8: ULIP product settings, calculation rules and cash-flow descriptions; J8, J11, J16: fund returns.
+CREATE TABLE UXULIPProd (ProdID int, MortCharge varchar(1));
+CREATE TABLE UXUlipCalcRules (InsuID int, SequOfCalc int, CalcRule varchar(50));
+CREATE TABLE UXFundRetu (FundID int, FundName varchar(50), CurrNav numeric, CurrNavDate date, Anu1Year numeric);
+CREATE TABLE UXProdCashFlowMast (ProdID int, CashFlowRuleId int, CashFlowDesc varchar(50));

@@ -1,5 +1,7 @@
 -- Rows the tests read, loaded through DataLib before they run. Dates are ISO.
-TRUNCATE UXAddOnSchemeDetail, SXProdCashFlowMast, UXCashFlowRules, UXProdMast, UXCommMast, UCTaxRateMast;
+TRUNCATE UXAddOnSchemeDetail, SXProdCashFlowMast, UXCashFlowRules, UXProdMast, UXCommMast, UCTaxRateMast,
+    UXPoliAdmiChar, UXPremAllocChar, UXFundManaChar, UXMortChar, UXULIPMiscCharges, UXULIPProd, UXUlipCalcRules,
+    UXFundRetu, UXProdCashFlowMast;
 
 INSERT INTO SXProdCashFlowMast VALUES (1, 10);
 INSERT INTO UXCashFlowRules VALUES (10, 15, 1, 5), (10, 15, 2, 6), (10, 0, 1, 2.5);
@@ -11,3 +13,15 @@ INSERT INTO UXCommMast VALUES
     (2, 1, 1, '2020-01-01', 1, 3, 10, 20, 5, 10, 50000, 200000, 5000, 20000, 18, 50, 'A|H|Q', 20, 2),
     (3, 1, 1, '2021-01-01', 1, 3, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, NULL, 99, 9);
 INSERT INTO UCTaxRateMast VALUES (1, 99, '2010-01-01'), (2, 10, '2015-01-01'), (2, 12.5, '2018-01-01');
+-- Product 3 is a ULIP; ProdID 0 holds the mortality rates shared by every product.
+INSERT INTO UXPoliAdmiChar VALUES
+    (3, '2020-01-01', '2020-12-31', 'R', 'M|Q', 0, 1000000, 0, 100000, 50),
+    (3, '2021-01-01', '2021-12-31', 'R', 'M|Q', 0, 1000000, 0, 100000, 60);
+INSERT INTO UXPremAllocChar VALUES (3, 1, '2020-01-01', '2020-12-31', 5), (3, 1, '2021-01-01', '2021-12-31', 4);
+INSERT INTO UXFundManaChar VALUES (3, 1, '2020-01-01', '2030-12-31', 1.5), (3, 2, '2020-01-01', '2030-12-31', 1.0);
+INSERT INTO UXMortChar VALUES (3, 'M|Q', 10, 20, 5, 20, 30, 1.2), (0, 'M|Q|H|Y', 1, 40, 1, 40, 30, 2);
+INSERT INTO UXULIPMiscCharges VALUES (3, 'Switch', 100);
+INSERT INTO UXULIPProd VALUES (3, 'R');
+INSERT INTO UXUlipCalcRules VALUES (1, 2, 'Mortality'), (1, 1, 'Allocation'), (9, 1, 'Default');
+INSERT INTO UXFundRetu VALUES (1, 'Equity', 25.5, '2020-06-30', 12.5), (2, 'Debt', 15, '2020-06-29', 7);
+INSERT INTO UXProdCashFlowMast VALUES (1, 10, 'Loyalty Addition'), (2, 10, 'Maturity');
