@@ -81,3 +81,69 @@ CREATE TABLE UXULIPProd (ProdID int, MortCharge varchar(1));
 CREATE TABLE UXUlipCalcRules (InsuID int, SequOfCalc int, CalcRule varchar(50));
 CREATE TABLE UXFundRetu (FundID int, FundName varchar(50), CurrNav numeric, CurrNavDate date, Anu1Year numeric);
 CREATE TABLE UXProdCashFlowMast (ProdID int, CashFlowRuleId int, CashFlowDesc varchar(50));
+
+-- J11, J16: NAV history and the funds each user follows.
+CREATE TABLE UXFundNAV (FundID int, NAVDate date, NAV numeric);
+CREATE TABLE UCUserFund (UserID int, FundID int);
+
+CREATE FUNCTION spGetNAVTickerMI(int) RETURNS SETOF UXFundRetu LANGUAGE sql AS $$
+    SELECT R.* FROM UXFundRetu R INNER JOIN UCUserFund U ON U.FundID = R.FundID WHERE U.UserID = $1 ORDER BY R.FundID
+$$;
+
+CREATE FUNCTION spGetNAVTickerDataMI(int) RETURNS SETOF UXFundNAV LANGUAGE sql AS $$
+    SELECT N.* FROM UXFundNAV N INNER JOIN UCUserFund U ON U.FundID = N.FundID WHERE U.UserID = $1
+    ORDER BY N.FundID, N.NAVDate
+$$;
+
+-- The NAV on the latest date on or before the transaction date.
+CREATE FUNCTION spGetNAVMI(int, timestamp) RETURNS SETOF numeric LANGUAGE sql AS $$
+    SELECT NAV FROM UXFundNAV WHERE FundID = $1 AND NAVDate <= $2 ORDER BY NAVDate DESC LIMIT 1
+$$;
+
+CREATE FUNCTION spLastNAVDateGet() RETURNS date LANGUAGE sql AS $$
+    SELECT max(NAVDate) FROM UXFundNAV
+$$;
+
+-- J12: letter head, the database server's address, themes.
+CREATE TABLE UCLettHead (CompName varchar(100), Address varchar(200), Phone varchar(30));
+CREATE TABLE UCThemMast (ThemCode varchar(10), ThemName varchar(50));
+
+CREATE FUNCTION spLetterHeadGet() RETURNS SETOF UCLettHead LANGUAGE sql AS $$
+    SELECT * FROM UCLettHead
+$$;
+
+CREATE FUNCTION SPServerHost() RETURNS TABLE (HostName text) LANGUAGE sql AS $$
+    SELECT host(inet_server_addr())
+$$;
+
+CREATE FUNCTION spThemeGet() RETURNS SETOF UCThemMast LANGUAGE sql AS $$
+    SELECT * FROM UCThemMast ORDER BY ThemCode
+$$;
+
+-- J13, J27: policies.
+CREATE TABLE UXPolicy (PoliKey int PRIMARY KEY, PoliNumb varchar(15), InsuID int, CommDate date, PaymMode varchar(1));
+
+-- Count of the insurer's policies with that number, other than the given key.
+CREATE FUNCTION spPolicyIsExist(int, varchar, int) RETURNS TABLE (PoliCount int) LANGUAGE sql AS $$
+    SELECT count(*)::int FROM UXPolicy WHERE PoliKey <> $1 AND PoliNumb = $2 AND InsuID = $3
+$$;
+
+-- An empty policy number counts all the insurer's policies.
+CREATE FUNCTION spGetExistingPoliciesForInsurer(int, varchar) RETURNS bigint LANGUAGE sql AS $$
+    SELECT count(*) FROM UXPolicy WHERE InsuID = $1 AND ($2 = '' OR PoliNumb = $2)
+$$;
+
+-- J14: application settings; 13 backup days, 14 backup path, 16 take backup, 17 hide customer login.
+CREATE TABLE UCApplSett (SettID int PRIMARY KEY, SettValu varchar(200));
+
+CREATE FUNCTION spApplSettValuGet(int) RETURNS varchar LANGUAGE sql AS $$
+    SELECT SettValu FROM UCApplSett WHERE SettID = $1
+$$;
+
+CREATE FUNCTION spHideCustomerLogin(boolean) RETURNS void LANGUAGE sql AS $$
+    INSERT INTO UCApplSett VALUES (17, $1) ON CONFLICT (SettID) DO UPDATE SET SettValu = EXCLUDED.SettValu
+$$;
+
+-- J15: product groups.
+CREATE TABLE UXProdGrouNameMapp (ProdID int, ProdGrouID int);
+CREATE TABLE SXProdGrouMast (ProdGrouID int, ProdGrouName varchar(50));

@@ -11,6 +11,14 @@ public class DatabaseFixture
 {
     public DatabaseFixture()
     {
+        Load();
+    }
+
+    /// <summary>
+    /// Loads the rows afresh; a test that empties a table calls it when it is done.
+    /// </summary>
+    public static void Load()
+    {
         new DataLib(DBSettings.DBSourceKey).ExecuteNonQuery(CommandType.Text,
             File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.sql")));
     }

@@ -1,7 +1,8 @@
 -- Rows the tests read, loaded through DataLib before they run. Dates are ISO.
 TRUNCATE UXAddOnSchemeDetail, SXProdCashFlowMast, UXCashFlowRules, UXProdMast, UXCommMast, UCTaxRateMast,
     UXPoliAdmiChar, UXPremAllocChar, UXFundManaChar, UXMortChar, UXULIPMiscCharges, UXULIPProd, UXUlipCalcRules,
-    UXFundRetu, UXProdCashFlowMast;
+    UXFundRetu, UXProdCashFlowMast, UXFundNAV, UCUserFund, UCLettHead, UCThemMast, UXPolicy, UCApplSett,
+    UXProdGrouNameMapp, SXProdGrouMast;
 
 INSERT INTO SXProdCashFlowMast VALUES (1, 10);
 INSERT INTO UXCashFlowRules VALUES (10, 15, 1, 5), (10, 15, 2, 6), (10, 0, 1, 2.5);
@@ -25,3 +26,12 @@ INSERT INTO UXULIPProd VALUES (3, 'R');
 INSERT INTO UXUlipCalcRules VALUES (1, 2, 'Mortality'), (1, 1, 'Allocation'), (9, 1, 'Default');
 INSERT INTO UXFundRetu VALUES (1, 'Equity', 25.5, '2020-06-30', 12.5), (2, 'Debt', 15, '2020-06-29', 7);
 INSERT INTO UXProdCashFlowMast VALUES (1, 10, 'Loyalty Addition'), (2, 10, 'Maturity');
+-- User 7 follows fund 1.
+INSERT INTO UCUserFund VALUES (7, 1);
+INSERT INTO UXFundNAV VALUES (1, '2020-06-29', 25), (1, '2020-06-30', 25.5), (2, '2020-07-01', 15.2);
+INSERT INTO UCLettHead VALUES ('Acme Insurance Brokers', '1 Main Street', '555-0100');
+INSERT INTO UCThemMast VALUES ('B', 'Blue'), ('G', 'Green');
+INSERT INTO UXPolicy VALUES (1, 'P1', 1, '2020-01-15', 'Q'), (2, 'P2', 1, '2020-03-10', 'Y');
+INSERT INTO UCApplSett VALUES (13, '7'), (14, '/var/backups/vmgold'), (16, '1');
+INSERT INTO UXProdGrouNameMapp VALUES (1, 5);
+INSERT INTO SXProdGrouMast VALUES (5, 'Endowment');
