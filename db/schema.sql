@@ -147,3 +147,95 @@ $$;
 -- J15: product groups.
 CREATE TABLE UXProdGrouNameMapp (ProdID int, ProdGrouID int);
 CREATE TABLE SXProdGrouMast (ProdGrouID int, ProdGrouName varchar(50));
+
+-- J18, J22, J26: group members; J22: groups.
+CREATE TABLE UCGrouDeta (MembID int, GrouID int, HowToAddr varchar(50), Salutation varchar(20), ShorName varchar(50));
+CREATE TABLE UCGrouMast (GrouID int, GrouCode varchar(20), GrouName varchar(100), HeadMembId int);
+
+-- J18: the connection's own temporary tables, named as SQL Server's # tables.
+CREATE FUNCTION spDropTempTable(varchar) RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    EXECUTE format('DROP TABLE IF EXISTS pg_temp.%I', $1);
+END
+$$;
+
+CREATE FUNCTION spInsertInTempTable(varchar, varchar) RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    EXECUTE format('INSERT INTO pg_temp.%I VALUES ($1)', '#' || $1) USING $2::int;
+END
+$$;
+
+-- J19: insurers and the ones each user may see.
+CREATE TABLE UXInsuMast (InsuID int, InsuName varchar(100));
+CREATE TABLE UCUserInsu (UserID int, InsuID int);
+
+CREATE FUNCTION spGetFilteredInsurer(int) RETURNS SETOF UXInsuMast LANGUAGE sql AS $$
+    SELECT I.* FROM UXInsuMast I INNER JOIN UCUserInsu U ON U.InsuID = I.InsuID WHERE U.UserID = $1 ORDER BY I.InsuID
+$$;
+
+-- J20: database versions, and the lowest database version each application version needs.
+CREATE TABLE UCDBVersion (MajorVer int, MinorVer int, BuildVer int);
+CREATE TABLE UCMinDBVersion (
+    ApplMajorVer int, ApplMinorVer int, ApplBuildVer int, DBMajorVer int, DBMinorVer int, DBBuildVer int
+);
+
+CREATE FUNCTION spCurrentDBVersionGet() RETURNS SETOF UCDBVersion LANGUAGE sql AS $$
+    SELECT * FROM UCDBVersion ORDER BY MajorVer DESC, MinorVer DESC, BuildVer DESC LIMIT 1
+$$;
+
+CREATE FUNCTION spMinDBVersionGet(int, int, int) RETURNS SETOF UCMinDBVersion LANGUAGE sql AS $$
+    SELECT * FROM UCMinDBVersion WHERE ApplMajorVer = $1 AND ApplMinorVer = $2 AND ApplBuildVer = $3
+$$;
+
+-- J21: scheme data; a lookup goes by ID or by scheme info.
+CREATE TABLE UXSchemeData (
+    SchemeID int GENERATED ALWAYS AS IDENTITY, ScheInfo varchar(500), OtherInfo varchar(100), LicenseType smallint
+);
+
+CREATE FUNCTION spSchemeDataSave(varchar, varchar, int) RETURNS void LANGUAGE sql AS $$
+    INSERT INTO UXSchemeData (ScheInfo, OtherInfo, LicenseType) VALUES ($1, $2, $3)
+$$;
+
+CREATE FUNCTION spGetSchemeData(int, varchar) RETURNS SETOF UXSchemeData LANGUAGE sql AS $$
+    SELECT * FROM UXSchemeData WHERE SchemeID = $1 OR ScheInfo = $2
+$$;
+
+-- J23: commission bills.
+CREATE TABLE UXCommBillMast (CommBillID int, BillCode varchar(20), AgenID int);
+
+-- J24: premium deposits, their log of updates, and the commission receivable of each.
+CREATE TABLE UXPremDepo (PremDepoKey int, PoliKey int, TranType varchar(1), Dishonoured smallint);
+CREATE TABLE UXPremDepoLog (PremDepoKey int);
+CREATE TABLE UXCommReceivable (PremDepoKey int, DueDate date);
+
+CREATE FUNCTION spInsuPolicyCountPremDepo(int) RETURNS bigint LANGUAGE sql AS $$
+    SELECT count(*) FROM UXPremDepo WHERE PoliKey = $1
+$$;
+
+CREATE FUNCTION spInsuPolicyCheckPremDepoUpdated(int) RETURNS boolean LANGUAGE sql AS $$
+    SELECT EXISTS (SELECT 1 FROM UXPremDepoLog L INNER JOIN UXPremDepo D ON D.PremDepoKey = L.PremDepoKey WHERE D.PoliKey = $1)
+$$;
+
+CREATE FUNCTION spInsuPolicyPremDepoLastDueDate(int) RETURNS date LANGUAGE sql AS $$
+    SELECT max(C.DueDate) FROM UXCommReceivable C INNER JOIN UXPremDepo D ON D.PremDepoKey = C.PremDepoKey WHERE D.PoliKey = $1
+$$;
+
+-- J25: report schedules; RepoType 1 is an intimation.
+CREATE TABLE SXRepoSche (ScheID int, RepoType int);
+CREATE TABLE UCScheConf (ScheConfID int, ScheID int, TempEmaiUplo text);
+
+-- J26: XIRR transactions; a zero filter matches every row, a group means its members.
+CREATE TABLE UXXIRRTran (InsuID int, PoliKey int, FundID int, MembID int, TranDate date, Amount numeric);
+
+CREATE FUNCTION spXIRRTransactionGet(int, int, int, int, int, date) RETURNS SETOF UXXIRRTran LANGUAGE sql AS $$
+    SELECT * FROM UXXIRRTran
+    WHERE TranDate <= $6 AND ($1 = 0 OR InsuID = $1) AND ($2 = 0 OR PoliKey = $2) AND ($3 = 0 OR FundID = $3)
+        AND ($4 = 0 OR MembID = $4) AND ($5 = 0 OR MembID IN (SELECT MembID FROM UCGrouDeta WHERE GrouID = $5))
+    ORDER BY TranDate
+$$;
+
+-- J27: premium schedules.
+CREATE TABLE UXPoliPremSche (PoliKey int, DueDate date, PaymMode varchar(1), InstPrem numeric);
+
+-- J28: import structures.
+CREATE TABLE UXImpoTranStru (StruID int, LastImpoDate date);

@@ -62,7 +62,7 @@ public class CommonLibTests
         Assert.False(commonLib.IsDemoOverFlow());
         try
         {
-            dataLib.ExecuteNonQuery(CommandType.Text, "INSERT INTO UXPolicy (PoliKey) SELECT generate_series(100, 122)");
+            dataLib.ExecuteNonQuery(CommandType.Text, "INSERT INTO UXPolicy (PoliKey) SELECT generate_series(100, 120)");
             Assert.True(commonLib.IsDemoOverFlow());
         }
         finally
