@@ -1268,11 +1268,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
 						".UXPolicy AS P " +
 						"INNER JOIN " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + 
 						".UXPoliPremSche AS PS ON P.PoliKey=PS.PoliKey " +
-						"WHERE P.PoliNumb = '" + poliKey + "'");
+						"WHERE P.PoliKey = " + poliKey);
 
 					// Only the first row of the policy and schedule join is used, so commencement
 					// date, payment mode and premium all come from one schedule row. A policy
-					// number with no matching row makes Rows[0] throw.
+					// key with no matching row makes Rows[0] throw.
 					loopDate = System.Convert.ToDateTime(premDueTable.Rows[0]["ComDate"]);
 
 					// Rows are added from the commencement date up to and including tillDate. With

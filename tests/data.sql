@@ -33,9 +33,8 @@ INSERT INTO UCUserFund VALUES (7, 1);
 INSERT INTO UXFundNAV VALUES (1, '2020-06-29', 25), (1, '2020-06-30', 25.5), (2, '2020-07-01', 15.2);
 INSERT INTO UCLettHead VALUES ('Acme Insurance Brokers', '1 Main Street', '555-0100');
 INSERT INTO UCThemMast VALUES ('B', 'Blue'), ('G', 'Green');
--- Policies 5 and 6 are numbered by their keys, as GetCashOutTillDate looks them up.
 INSERT INTO UXPolicy VALUES
-    (1, 'P1', 1, '2020-01-15', 'Q'), (2, 'P2', 1, '2020-03-10', 'Y'), (5, '5', 1, '2020-01-15', 'Q'), (6, '6', 1, '2019-03-01', 'Y');
+    (1, 'P1', 1, '2020-01-15', 'Q'), (2, 'P2', 1, '2020-03-10', 'Y'), (5, 'P5', 1, '2020-01-15', 'Q'), (6, 'P6', 1, '2019-03-01', 'Y');
 INSERT INTO UCApplSett VALUES (13, '7'), (14, '/var/backups/vmgold'), (16, '1');
 INSERT INTO UXProdGrouNameMapp VALUES (1, 5);
 INSERT INTO SXProdGrouMast VALUES (5, 'Endowment');
