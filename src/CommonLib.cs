@@ -72,8 +72,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
 					if (count > 1)
 					{
 
-						minDate = (DateTime) dataLibrary.ExecuteScalar(CommandType.Text, "Select (Min(wefDate)) from " + DBSettings.DBSourceKey + "." + DBSettings.AppDBName(dataLibrary.DBInUse) + ".UXCommMast Where ProdID =" + prodID);
-						maxDate = (DateTime) dataLibrary.ExecuteScalar(CommandType.Text, "Select (Max(wefDate)) from " + DBSettings.DBSourceKey + "." + DBSettings.AppDBName(dataLibrary.DBInUse) + ".UXCommMast Where ProdID =" + prodID);
+						minDate = (DateTime) dataLibrary.ExecuteScalar(CommandType.Text, "Select (Min(wefDate)) from " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXCommMast Where ProdID =" + prodID);
+						maxDate = (DateTime) dataLibrary.ExecuteScalar(CommandType.Text, "Select (Max(wefDate)) from " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXCommMast Where ProdID =" + prodID);
 						
 						// DateTime.Compare is tested against -1 and 1, so equal dates fail both
 						// tests.
