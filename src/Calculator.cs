@@ -163,7 +163,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
             object oTaxRate;
             double taxRate=0.00d;
             oTaxRate=dataLibrary.ExecuteScalar(CommandType.Text,
-            System.Convert.ToString(dataLibrary.DBInUse) + "."+DBSettings.DBObjectOwner
+            DBSettings.AppDBName(dataLibrary.DBInUse) + "."+DBSettings.DBObjectOwner
             +".spServiceTaxGet "+prodID+","+insuID+",'"+withEffectDate.ToString("dd-MMM-yyyy")+"'");       
             
             // No row gives a rate of 0 instead of an error.
