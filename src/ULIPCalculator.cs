@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Text;
 
 using Bralerio.Shared;
@@ -110,10 +111,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
                 // PaymMode is matched as a substring, so one stored row can cover several payment
                 // modes.
                 sqlScript.Append(" And PaymMode Like '%" + EscapeSql(payMode) + "%'");
-                // Doubles are written with the current culture's number format. A culture that
-                // uses a comma as the decimal mark would produce invalid SQL.
-                sqlScript.Append(" And " + sumAssu + " Between SumFrom and SumTo ");
-                sqlScript.Append(" And " + premium + " Between PremFrom and PremTo ");
+                // Doubles are written with the invariant culture's decimal point, whatever the
+                // current culture.
+                sqlScript.Append(" And " + sumAssu.ToString(CultureInfo.InvariantCulture) + " Between SumFrom and SumTo ");
+                sqlScript.Append(" And " + premium.ToString(CultureInfo.InvariantCulture) + " Between PremFrom and PremTo ");
 
                 // get data
                 dt = this.dataLibrary.GetDataTable(sqlScript.ToString());
