@@ -5,7 +5,7 @@ DROP SCHEMA IF EXISTS dbo CASCADE;
 CREATE SCHEMA dbo;
 SET search_path = dbo;
 
--- J1: add-on scheme details, one row a scheme type.
+-- Add-on scheme details, one row a scheme type.
 CREATE TABLE UXAddOnSchemeDetail (
     SchemeType varchar(50) PRIMARY KEY,
     ExtraInfo  varchar,
@@ -21,7 +21,7 @@ CREATE FUNCTION spSchemeDetailsGet(varchar) RETURNS SETOF UXAddOnSchemeDetail LA
     SELECT * FROM UXAddOnSchemeDetail WHERE SchemeType = $1
 $$;
 
--- J2, J8: cash-flow rules of a product.
+-- Cash-flow rules of a product.
 CREATE TABLE SXProdCashFlowMast (ProdID int, CashFlowRuleId int);
 CREATE TABLE UXCashFlowRules (CashFlowRuleId int, Term int, PoliYear int, Percentage numeric);
 
@@ -38,10 +38,10 @@ BEGIN
 END
 $$;
 
--- J3, J6, J8, J15: products.
+-- Products.
 CREATE TABLE UXProdMast (ProdID int PRIMARY KEY, InsuID int, ALB boolean, JoinLifeAvai boolean);
 
--- J4, J6: commission rates; a zero or null bound is open.
+-- Commission rates; a zero or null bound is open.
 CREATE TABLE UXCommMast (
     CommID int PRIMARY KEY, ProdID int, InsuID int, WEFDate date,
     PoliYearFrom int, PoliYearTo int, TermFrom int, TermTo int, PPTFrom int, PPTTo int,
@@ -53,14 +53,14 @@ CREATE FUNCTION spCommissionRateDataGet(int, int, date) RETURNS SETOF UXCommMast
     SELECT * FROM UXCommMast WHERE ProdID = $1 AND InsuID = $2 AND WEFDate <= $3
 $$;
 
--- J5: tax rates; TaxID 2 is service tax.
+-- Tax rates; TaxID 2 is service tax.
 CREATE TABLE UCTaxRateMast (TaxID int, TaxRate numeric, WithEffeFrom date);
 
 CREATE FUNCTION spServiceTaxGet(int, int, date) RETURNS SETOF numeric LANGUAGE sql AS $$
     SELECT TaxRate FROM UCTaxRateMast WHERE TaxID = 2 AND WithEffeFrom <= $3 ORDER BY WithEffeFrom DESC LIMIT 1
 $$;
 
--- J7: ULIP charge tables.
+-- ULIP charge tables.
 CREATE TABLE UXPoliAdmiChar (
     ProdID int, CharStarDate date, CharEndDate date, Mode varchar(5), PaymMode varchar(20),
     SumFrom numeric, SumTo numeric, PremFrom numeric, PremTo numeric, Charges numeric
@@ -76,13 +76,13 @@ CREATE FUNCTION spPremAllocChargesDataGet(int, date) RETURNS SETOF UXPremAllocCh
     SELECT * FROM UXPremAllocChar WHERE ProdID = $1 AND $2 BETWEEN CharStarDate AND CharEndDate ORDER BY PoliYear
 $$;
 
--- J8: ULIP product settings, calculation rules and cash-flow descriptions; J8, J11, J16: fund returns.
+-- ULIP product settings, calculation rules, cash-flow descriptions and fund returns.
 CREATE TABLE UXULIPProd (ProdID int, MortCharge varchar(1));
 CREATE TABLE UXUlipCalcRules (InsuID int, SequOfCalc int, CalcRule varchar(50));
 CREATE TABLE UXFundRetu (FundID int, FundName varchar(50), CurrNav numeric, CurrNavDate date, Anu1Year numeric);
 CREATE TABLE UXProdCashFlowMast (ProdID int, CashFlowRuleId int, CashFlowDesc varchar(50));
 
--- J11, J16: NAV history and the funds each user follows.
+-- NAV history and the funds each user follows.
 CREATE TABLE UXFundNAV (FundID int, NAVDate date, NAV numeric);
 CREATE TABLE UCUserFund (UserID int, FundID int);
 
@@ -104,7 +104,7 @@ CREATE FUNCTION spLastNAVDateGet() RETURNS date LANGUAGE sql AS $$
     SELECT max(NAVDate) FROM UXFundNAV
 $$;
 
--- J12: letter head, the database server's address, themes.
+-- Letter head, the database server's address, themes.
 CREATE TABLE UCLettHead (CompName varchar(100), Address varchar(200), Phone varchar(30));
 CREATE TABLE UCThemMast (ThemCode varchar(10), ThemName varchar(50));
 
@@ -120,7 +120,7 @@ CREATE FUNCTION spThemeGet() RETURNS SETOF UCThemMast LANGUAGE sql AS $$
     SELECT * FROM UCThemMast ORDER BY ThemCode
 $$;
 
--- J13, J27: policies.
+-- Policies.
 CREATE TABLE UXPolicy (PoliKey int PRIMARY KEY, PoliNumb varchar(15), InsuID int, CommDate date, PaymMode varchar(1));
 
 -- Count of the insurer's policies with that number, other than the given key.
@@ -133,7 +133,7 @@ CREATE FUNCTION spGetExistingPoliciesForInsurer(int, varchar) RETURNS bigint LAN
     SELECT count(*) FROM UXPolicy WHERE InsuID = $1 AND ($2 = '' OR PoliNumb = $2)
 $$;
 
--- J14: application settings; 13 backup days, 14 backup path, 16 take backup, 17 hide customer login.
+-- Application settings; 13 backup days, 14 backup path, 16 take backup, 17 hide customer login.
 CREATE TABLE UCApplSett (SettID int PRIMARY KEY, SettValu varchar(200));
 
 CREATE FUNCTION spApplSettValuGet(int) RETURNS varchar LANGUAGE sql AS $$
@@ -144,15 +144,15 @@ CREATE FUNCTION spHideCustomerLogin(boolean) RETURNS void LANGUAGE sql AS $$
     INSERT INTO UCApplSett VALUES (17, $1) ON CONFLICT (SettID) DO UPDATE SET SettValu = EXCLUDED.SettValu
 $$;
 
--- J15: product groups.
+-- Product groups.
 CREATE TABLE UXProdGrouNameMapp (ProdID int, ProdGrouID int);
 CREATE TABLE SXProdGrouMast (ProdGrouID int, ProdGrouName varchar(50));
 
--- J18, J22, J26: group members; J22: groups.
+-- Groups and their members.
 CREATE TABLE UCGrouDeta (MembID int, GrouID int, HowToAddr varchar(50), Salutation varchar(20), ShorName varchar(50));
 CREATE TABLE UCGrouMast (GrouID int, GrouCode varchar(20), GrouName varchar(100), HeadMembId int);
 
--- J18: the connection's own temporary tables, named as SQL Server's # tables.
+-- The connection's own temporary tables, named as SQL Server's # tables.
 CREATE FUNCTION spDropTempTable(varchar) RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
     EXECUTE format('DROP TABLE IF EXISTS pg_temp.%I', $1);
@@ -165,7 +165,7 @@ BEGIN
 END
 $$;
 
--- J19: insurers and the ones each user may see.
+-- Insurers and the ones each user may see.
 CREATE TABLE UXInsuMast (InsuID int, InsuName varchar(100));
 CREATE TABLE UCUserInsu (UserID int, InsuID int);
 
@@ -173,7 +173,7 @@ CREATE FUNCTION spGetFilteredInsurer(int) RETURNS SETOF UXInsuMast LANGUAGE sql 
     SELECT I.* FROM UXInsuMast I INNER JOIN UCUserInsu U ON U.InsuID = I.InsuID WHERE U.UserID = $1 ORDER BY I.InsuID
 $$;
 
--- J20: database versions, and the lowest database version each application version needs.
+-- Database versions, and the lowest database version each application version needs.
 CREATE TABLE UCDBVersion (MajorVer int, MinorVer int, BuildVer int);
 CREATE TABLE UCMinDBVersion (
     ApplMajorVer int, ApplMinorVer int, ApplBuildVer int, DBMajorVer int, DBMinorVer int, DBBuildVer int
@@ -187,7 +187,7 @@ CREATE FUNCTION spMinDBVersionGet(int, int, int) RETURNS SETOF UCMinDBVersion LA
     SELECT * FROM UCMinDBVersion WHERE ApplMajorVer = $1 AND ApplMinorVer = $2 AND ApplBuildVer = $3
 $$;
 
--- J21: scheme data; a lookup goes by ID or by scheme info.
+-- Scheme data; a lookup goes by ID or by scheme info.
 CREATE TABLE UXSchemeData (
     SchemeID int GENERATED ALWAYS AS IDENTITY, ScheInfo varchar(500), OtherInfo varchar(100), LicenseType smallint
 );
@@ -200,10 +200,10 @@ CREATE FUNCTION spGetSchemeData(int, varchar) RETURNS SETOF UXSchemeData LANGUAG
     SELECT * FROM UXSchemeData WHERE SchemeID = $1 OR ScheInfo = $2
 $$;
 
--- J23: commission bills.
+-- Commission bills.
 CREATE TABLE UXCommBillMast (CommBillID int, BillCode varchar(20), AgenID int);
 
--- J24: premium deposits, their log of updates, and the commission receivable of each.
+-- Premium deposits, their log of updates, and the commission receivable of each.
 CREATE TABLE UXPremDepo (PremDepoKey int, PoliKey int, TranType varchar(1), Dishonoured smallint);
 CREATE TABLE UXPremDepoLog (PremDepoKey int);
 CREATE TABLE UXCommReceivable (PremDepoKey int, DueDate date);
@@ -220,11 +220,11 @@ CREATE FUNCTION spInsuPolicyPremDepoLastDueDate(int) RETURNS date LANGUAGE sql A
     SELECT max(C.DueDate) FROM UXCommReceivable C INNER JOIN UXPremDepo D ON D.PremDepoKey = C.PremDepoKey WHERE D.PoliKey = $1
 $$;
 
--- J25: report schedules; RepoType 1 is an intimation.
+-- Report schedules; RepoType 1 is an intimation.
 CREATE TABLE SXRepoSche (ScheID int, RepoType int);
 CREATE TABLE UCScheConf (ScheConfID int, ScheID int, TempEmaiUplo text);
 
--- J26: XIRR transactions; a zero filter matches every row, a group means its members.
+-- XIRR transactions; a zero filter matches every row, a group means its members.
 CREATE TABLE UXXIRRTran (InsuID int, PoliKey int, FundID int, MembID int, TranDate date, Amount numeric);
 
 CREATE FUNCTION spXIRRTransactionGet(int, int, int, int, int, date) RETURNS SETOF UXXIRRTran LANGUAGE sql AS $$
@@ -234,8 +234,8 @@ CREATE FUNCTION spXIRRTransactionGet(int, int, int, int, int, date) RETURNS SETO
     ORDER BY TranDate
 $$;
 
--- J27: premium schedules.
+-- Premium schedules.
 CREATE TABLE UXPoliPremSche (PoliKey int, DueDate date, PaymMode varchar(1), InstPrem numeric);
 
--- J28: import structures.
+-- Import structures.
 CREATE TABLE UXImpoTranStru (StruID int, LastImpoDate date);
