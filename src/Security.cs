@@ -10,8 +10,8 @@ namespace Bralerio.Shared
     {
         #region Decrypt256
         /// <summary>
-        /// Always refuses. The registration text is hidden from a reader on purpose, and this
-        /// project's mission bars writing a working decoder for it, so no text is decoded here.
+        /// Always refuses. The registration text is hidden from a reader on purpose, so no text
+        /// is decoded here.
         /// </summary>
         /// <param name="key">Decryption key.</param>
         /// <param name="text">Encoded registration text.</param>
