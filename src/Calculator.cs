@@ -34,7 +34,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
         #region GetProductCashFlowRuleID
         public int GetProductCashFlowRuleID(int prodId)
         {
-            object cashFlowRuleID=(object)dataLibrary.ExecuteScalar(CommandType.Text,
+            object cashFlowRuleID=dataLibrary.ExecuteScalar(CommandType.Text,
                                                                    "SELECT CashFlowRuleId FROM "
                                                                    + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner
                                                                    + ".SXProdCashFlowMast WHERE ProdID = " + prodId);
@@ -135,7 +135,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
         public double CalcServiceTaxAmt(double taxableAmt, DateTime withEffectDate)
         {
             string strSQLQuery ="";
-            object serviectaxRate=null;
+            object serviceTaxRate=null;
             double serviceTaxAmt=0;
             // TaxID 2 is fixed here. The rate is the latest one in effect on or before the given
             // date: ExecuteScalar takes the first row after sorting by effective date, newest
@@ -143,9 +143,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
             strSQLQuery = "SELECT TaxRate FROM " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner +
                           ".UCTaxRateMast WHERE TaxID = 2 And WithEffeFrom <= '" + withEffectDate.ToString("dd/MMM/yyyy") +
                           "' ORDER BY WithEffeFrom DESC";
-            serviectaxRate = dataLibrary.ExecuteScalar(CommandType.Text, strSQLQuery);
-            if (serviectaxRate != null)
-                serviceTaxAmt = taxableAmt * (Convert.ToDouble(serviectaxRate) / 100);
+            serviceTaxRate = dataLibrary.ExecuteScalar(CommandType.Text, strSQLQuery);
+            if (serviceTaxRate != null)
+                serviceTaxAmt = taxableAmt * (Convert.ToDouble(serviceTaxRate) / 100);
             return serviceTaxAmt;
         }
         #endregion
