@@ -43,7 +43,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
             IDbDataParameter[] spParam = new IDbDataParameter[3];
             try
             {
-                ErrorCollection objErrors = new ErrorCollection();
                 spParam[0] = new SqlParameter("@SchemeType",SqlDbType.VarChar);
                 spParam[1] = new SqlParameter("@ExtraInfo", SqlDbType.VarChar);
                 spParam[2] = new SqlParameter("@NAVUpto",SqlDbType.VarChar);
