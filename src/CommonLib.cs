@@ -507,18 +507,18 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
         /// </summary>
 		public DateTime GetLastUpdatedNAVDate()
 		{
-			string retVal=null;
-			object bak;
+			string sqlQuery=null;
+			object objResult;
 			try
 			{
 				DateTime defDate = new DateTime(1900,1,1);
-				retVal = "Select Max(CurrNavDate) from " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".UXFundRetu";
-				bak = dataLibrary.ExecuteScalar(CommandType.Text, retVal);
+				sqlQuery = "Select Max(CurrNavDate) from " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".UXFundRetu";
+				objResult = dataLibrary.ExecuteScalar(CommandType.Text, sqlQuery);
 				// An empty fund table gives DBNull from MAX, which is returned as 1-Jan-1900 so
 				// callers always receive a date.
-				if(bak != DBNull.Value)
+				if(objResult != DBNull.Value)
 				{
-					return Convert.ToDateTime(bak);
+					return Convert.ToDateTime(objResult);
 				}
 				else
 				{ return defDate ;}
@@ -534,19 +534,19 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
         /// </summary>
 		public DateTime GetLastNAVDate()
 		{
-			string retVal=null;
-			object bak;
+			string sqlQuery=null;
+			object objResult;
 			try
 			{
 				DateTime defDate = new DateTime(1900,1,1);
 				
-				retVal = DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spLastNAVDateGet";
-				bak = dataLibrary.ExecuteScalar(CommandType.StoredProcedure, retVal);
+				sqlQuery = DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spLastNAVDateGet";
+				objResult = dataLibrary.ExecuteScalar(CommandType.StoredProcedure, sqlQuery);
 				// 1-Jan-1900 stands for "no NAV date recorded", the same as in
 				// GetLastUpdatedNAVDate.
-				if(bak != DBNull.Value)
+				if(objResult != DBNull.Value)
 				{
-					return Convert.ToDateTime(bak);
+					return Convert.ToDateTime(objResult);
 				}
 				else
 				{ return defDate ;}
@@ -798,9 +798,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
 		private string CreateTemp(IDbConnection conn, string tableName)
 		{
 			string tempTableString = null;
-			string tableNameString = null;
+			string dropTableString = null;
 			string recID = tableName;
-			string databaseNameObOwner = "";
+			string databaseName = "";
 
 			try
 			{
@@ -808,20 +808,20 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
 				// Otherwise the name set through the constructor or SetAppDBName is used.
 				if(appDBName == "")
 				{
-					databaseNameObOwner = DBSettings.AppDBName(dataLibrary.DBInUse);
+					databaseName = DBSettings.AppDBName(dataLibrary.DBInUse);
 				}
 				else
 				{
-					databaseNameObOwner = appDBName;
+					databaseName = appDBName;
 				}
-				tableNameString = "EXECUTE " + databaseNameObOwner + "." + DBSettings.DBObjectOwner + 
+				dropTableString = "EXECUTE " + databaseName + "." + DBSettings.DBObjectOwner + 
 					".spDropTempTable '#" + recID.ToString() + "'";
 
 				// The table has a single int column, IDFld, which is the column the joins in
 				// GetGroupMembersTable read.
 				tempTableString = "CREATE TABLE #" + recID + "( IDFld int )";
 
-				dataLibrary.ExecuteNonQuery(conn, CommandType.Text, tableNameString);
+				dataLibrary.ExecuteNonQuery(conn, CommandType.Text, dropTableString);
 
 				dataLibrary.ExecuteNonQuery(conn, CommandType.Text, tempTableString);
 			}
@@ -840,18 +840,18 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
 			string recCreated = "";
 			string memID = null;
 			string insertTempTable = null;
-			string databaseNameObOwner = "";
+			string databaseName = "";
 
 			try
 			{
 				recCreated = CreateTemp(conn, tableName);
 				if(appDBName == "")
 				{
-					databaseNameObOwner = DBSettings.AppDBName(dataLibrary.DBInUse);
+					databaseName = DBSettings.AppDBName(dataLibrary.DBInUse);
 				}
 				else
 				{
-					databaseNameObOwner = appDBName;
+					databaseName = appDBName;
 				}
 
 				// Rows are inserted one stored-procedure call at a time on the given connection.
@@ -868,7 +868,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
 						memID = row1[columnName].ToString();
 					}
 					
-					insertTempTable = "EXECUTE " + databaseNameObOwner + "." 
+					insertTempTable = "EXECUTE " + databaseName + "." 
 						+ DBSettings.DBObjectOwner + ".spInsertInTempTable '" + 
 						recCreated.ToString() + "' ,'" + EscapeSqlValue(memID.ToString()) + "'";
 					dataLibrary.ExecuteNonQuery(conn, CommandType.Text, insertTempTable);
@@ -891,18 +891,18 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
 			// The count is read once before the loop, so a null view throws here, outside the
 			// SqlException handler.
 			dataCount = viewID.Count;
-			string databaseNameObOwner = "";
+			string databaseName = "";
 
 			try
 			{
 				recCreated = CreateTemp(conn, tableName);
 				if(appDBName == "")
 				{
-					databaseNameObOwner = DBSettings.AppDBName(dataLibrary.DBInUse);
+					databaseName = DBSettings.AppDBName(dataLibrary.DBInUse);
 				}
 				else
 				{
-					databaseNameObOwner = appDBName;
+					databaseName = appDBName;
 				}
 
 				for (int row1 = 0; row1 < dataCount; row1++)
@@ -918,7 +918,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MI
 						memID = viewID[row1].Row[columnName].ToString();
 					}
 
-					insertTempTable = "EXECUTE " + databaseNameObOwner + "." 
+					insertTempTable = "EXECUTE " + databaseName + "." 
 						+ DBSettings.DBObjectOwner + ".spInsertInTempTable '" + 
 						recCreated.ToString() + "' ,'" + EscapeSqlValue(memID.ToString()) + "'";
 					dataLibrary.ExecuteNonQuery(conn, CommandType.Text, insertTempTable);
